@@ -1,0 +1,9 @@
+using UnityEngine;
+
+/// <summary>
+/// Component with no behaviour.
+/// </summary>
+public class AmazonRateGame : MonoBehaviour
+{
+
+}
