@@ -1,4 +1,5 @@
 using UnityEngine;
+using System.Collections.Generic;
 using System.Linq;
 using System;
 
@@ -90,5 +91,13 @@ public static class ArrayExtensions
             childs[i] = transform.GetChild(i);
         }
         return childs;
+    }
+
+    /// <summary>
+    /// Returns the last element; an empty list throws.
+    /// </summary>
+    public static T LastItem<T>(this List<T> list)
+    {
+        return list[list.Count - 1];
     }
 }

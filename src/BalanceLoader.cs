@@ -113,6 +113,11 @@ public class BalanceLoader : MonoBehaviour
 	
 	public static bool shopLoad = false;
 
+	void Start()
+	{
+		LoadBalance();
+	}
+
 	public void LoadBalance()
 	{
 		// Paired with the removal in OnDisable, so a disabled loader stops receiving the callback.

@@ -27,7 +27,7 @@ public class BalanceSheetShop : MonoBehaviour {
 	{
 		for (int i = 0; i < source.Length; i++)
 		{
-			for (int j = 0; i < source.Length; i++)
+			for (int j = 0; j < baseCloudData.levelPrices.GetLength(1); j++)
 			{
 				baseCloudData.levelPrices [i,j] = source [i].levelPrices [i,j];
 			}

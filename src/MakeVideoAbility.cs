@@ -55,7 +55,7 @@ public class MakeVideoAbility : PassiveAbility
     /// <summary>
     /// Each item adds its level plus one, so an item at level 0 still counts 1.
     /// </summary>
-    float CalculatePrestige()
+    public float CalculatePrestige()
     {
         List<ItemAbility> abilities = GetAbilities<ItemAbility>();
         float prestige = 0;

@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Collections;
+using AnimationEvent = CharacterAction.AnimationEvent;
 
 public class MecanimHelper : MonoBehaviour
 {
