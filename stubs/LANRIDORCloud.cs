@@ -55,11 +55,6 @@ public static class LANRIDORCloud
     public static T[] ReadSheet<T>(string bookId, string sheet) where T : new()
     {
         List<T> rows = new List<T>();
-        if (string.IsNullOrEmpty(bookId) || string.IsNullOrEmpty(sheet))
-        {
-            return rows.ToArray();
-        }
-
         string file = Path.Combine(BookPath(bookId), sheet + ".csv");
         if (!File.Exists(file))
         {
@@ -81,11 +76,7 @@ public static class LANRIDORCloud
                 columns = new FieldInfo[cells.Length];
                 for (int i = 0; i < cells.Length; i++)
                 {
-                    FieldInfo field = typeof(T).GetField(cells[i].Trim());
-                    if (field != null && !field.IsStatic && !field.IsInitOnly)
-                    {
-                        columns[i] = field;
-                    }
+                    columns[i] = typeof(T).GetField(cells[i].Trim(), BindingFlags.Public | BindingFlags.Instance);
                 }
                 continue;
             }
@@ -98,40 +89,11 @@ public static class LANRIDORCloud
                 {
                     continue;
                 }
-                columns[i].SetValue(row, ConvertCell(cell, columns[i].FieldType));
+                columns[i].SetValue(row, Convert.ChangeType(cell, columns[i].FieldType, CultureInfo.InvariantCulture));
             }
             rows.Add((T)row);
         }
 
         return rows.ToArray();
-    }
-
-    static object ConvertCell(string cell, Type type)
-    {
-        if (type == typeof(string))
-        {
-            return cell;
-        }
-        if (type == typeof(int))
-        {
-            return int.Parse(cell, NumberStyles.Integer, CultureInfo.InvariantCulture);
-        }
-        if (type == typeof(float))
-        {
-            return float.Parse(cell, NumberStyles.Float, CultureInfo.InvariantCulture);
-        }
-        if (type == typeof(bool))
-        {
-            if (cell == "1")
-            {
-                return true;
-            }
-            if (cell == "0")
-            {
-                return false;
-            }
-            return bool.Parse(cell);
-        }
-        return System.Convert.ChangeType(cell, type, CultureInfo.InvariantCulture);
     }
 }

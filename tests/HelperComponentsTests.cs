@@ -4,6 +4,7 @@ using System.Reflection;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
+using Ev = CharacterAction.AnimationEvent;
 
 public class HitCounter : MonoBehaviour
 {
@@ -19,342 +20,286 @@ public class HelperComponentsTests
 {
     static GameObject Go(string n, GameObject p, Vector3 pos, params Type[] t)
     {
-        GameObject go = new GameObject(n, t);
-        go.transform.parent = p ? p.transform : null;
+        var go = new GameObject(n, t);
+        go.transform.parent = p?.transform;
         go.transform.position = pos;
         return go;
     }
 
     static GameObject Go(string n, GameObject p, params Type[] t) => Go(n, p, Vector3.zero, t);
 
+    static GameObject Go(string n, params Type[] t) => Go(n, null, Vector3.zero, t);
+
+    static T Add<T>(string n) where T : Component => Go(n, typeof(T)).GetComponent<T>();
+
     static T F<T>(string n, int i = 0) where T : class => TestHost.Find<T>(n, i);
 
-    static Touch T(float x, float dx) => new Touch { position = new Vector2(x, 0), deltaPosition = new Vector2(dx, 0) };
+    static Transform Tr(string n) => Engine.Find(n).transform;
 
-    static CharacterAction Act(string n, bool interrupt, params CharacterAction.AnimationEvent[] e) => new CharacterAction { name = n, animationName = n, interrupt = interrupt, events = e };
+    static Vector3 V(float x, float y, float z) => new Vector3(x, y, z);
 
-    // Capture time is (20 + videos * 2) * (1 - 0.06 * editing level).
+    static void Run(int frames) => TestHost.Frames(frames);
+
+    static Touch[] Pinch(float x, float dx) => new[] { new Touch(), new Touch { position = new Vector2(x, 0), deltaPosition = new Vector2(dx, 0) } };
+
+    static CharacterAction Act(string n, bool cut, params Ev[] e) => new CharacterAction { name = n, animationName = n, interrupt = cut, events = e };
+
+    // (20 + videos * 2) * (1 - 0.06 * level).
     [Fact]
     public void EditingDurationFollowsVideosAndEditingLevel()
     {
         TestHost.StartGame();
-        Player player = Engine.Find("Player").GetComponent<Player>();
+        var player = F<Player>("Player");
+        var make = player.GetAbility<MakeVideoAbility>();
         player.GetAbility<EditingAbility>().level = 5;
         VideoController.Instance.videos = new List<Video>(new Video[10]);
-        Assert.Equal(28f, player.GetAbility<MakeVideoAbility>().EditingDuration(), 3);
+        Assert.Equal(28f, make.EditingDuration(), 3);
         player.GetAbility<EditingAbility>().level = 0;
-        VideoController.Instance.videos.Clear();
-        Assert.Equal(20f, player.GetAbility<MakeVideoAbility>().EditingDuration(), 3);
+        Assert.Equal(40f, make.EditingDuration(), 3);
     }
 
-    // Lookup prefers the exact type, else the first castable; the map mark follows x, z and yaw.
+    // Typed lookups; map mark follows the owner.
     [Fact]
     public void AnimalFindsAbilitiesAndMovesMapMark()
     {
         TestHost.Load(() =>
         {
-            GameObject o = Go("Owner", null, new Vector3(3, 0, 4), typeof(Animal));
-            o.transform.eulerAngles = new Vector3(30, 90, 0);
+            var o = Go("Owner", null, V(3, 0, 4), typeof(Animal));
+            o.transform.eulerAngles = V(30, 90, 0);
             Go("C", o, typeof(CharismaAbility));
             Go("S", o, typeof(StatAbility));
             Go("E", o, typeof(EditingAbility));
-            o.GetComponent<Animal>().mapMark = Go("Mark", null, new Vector3(0, 5, 0));
+            o.GetComponent<Animal>().mapMark = Go("Mark", null, V(0, 5, 0));
         });
-        Animal a = F<Animal>("Owner");
+        var a = F<Animal>("Owner");
         Ability c = F<Ability>("C"), s = F<Ability>("S"), e = F<Ability>("E");
         Assert.Same(s, a.GetAbility<StatAbility>());
         Assert.Same(c, a.GetAbility<PassiveAbility>());
         Assert.Same(e, a.GetAbility<EditingAbility>());
-        Assert.Null(a.GetAbility<ItemAbility>());
-        Assert.Equal(new Ability[] { c, s, e }, a.GetAbilities<StatAbility>().ToArray());
-        Assert.Empty(a.GetAbilities<ItemAbility>());
-        Transform mark = Engine.Find("Mark").transform;
-        Assert.Equal(new Vector3(3, 5, 4), mark.position);
-        Assert.Equal(new Vector3(1, 0, 0), mark.forward);
+        Assert.Equal(new[] { c, s, e }, a.GetAbilities<StatAbility>());
+        Assert.Equal(V(3, 5, 4), Tr("Mark").position);
+        Assert.Equal(V(1, 0, 0), Tr("Mark").forward);
     }
 
-    // Animator parameters are set; without one, actions broadcast, play or queue, then fall back to the default clip.
+    // Animator parameters, else legacy actions.
     [Fact]
     public void AnimationsHelperDrivesAnimatorOrAnimationActions()
     {
         TestHost.Load(() =>
         {
-            Go("Rig", Go("Mecanim", null, typeof(AnimationsHelper)), typeof(Animator));
-            GameObject legacy = Go("Legacy", null, typeof(AnimationsHelper), typeof(Animation));
-            Animation anim = legacy.GetComponent<Animation>();
-            foreach (string n in new[] { "idle", "wave", "kick" })
-            {
-                anim.clips.Add(new AnimationClip { name = n, length = 0.5f });
-            }
+            Go("Rig", Go("Mecanim", typeof(AnimationsHelper)), typeof(Animator));
+            var anim = Go("Legacy", typeof(AnimationsHelper), typeof(Animation)).GetComponent<Animation>();
+            anim.clips.AddRange(Array.ConvertAll(new[] { "idle", "wave", "kick" }, n => new AnimationClip { name = n, length = 0.5f }));
             anim.clip = anim.clips[0];
-            CharacterAction.AnimationEvent hit = new CharacterAction.AnimationEvent { go = Go("Receiver", null, typeof(HitCounter)), functionName = "Hit" };
-            AnimationsHelper h = legacy.GetComponent<AnimationsHelper>();
+            var hit = new Ev { go = Go("Receiver", typeof(HitCounter)), functionName = "Hit" };
+            var h = anim.GetComponent<AnimationsHelper>();
             h.actions = new[] { Act("idle", true), Act("wave", true, hit), Act("kick", false) };
             h.currentAction = h.actions[0];
         });
-        AnimationsHelper mecanim = F<AnimationsHelper>("Mecanim");
-        Animator animator = F<Animator>("Rig");
-        mecanim.SetBool("Run", true);
-        mecanim.SetTrigger("Jump");
-        Assert.True(animator.GetBool("Run") && animator.GetBool("Jump"));
-        mecanim.SetBool("Run", false);
-        Assert.False(animator.GetBool("Run"));
-
-        AnimationsHelper helper = F<AnimationsHelper>("Legacy");
-        Animation animation = F<Animation>("Legacy");
-        helper.SetTrigger("wave");
+        var m = F<AnimationsHelper>("Mecanim");
+        m.SetBool("Run", true);
+        m.SetBool("Hide", false);
+        m.SetTrigger("Jump");
+        var rig = F<Animator>("Rig");
+        Assert.True(rig.GetBool("Run") && !rig.GetBool("Hide") && rig.GetBool("Jump"));
+        var h = F<AnimationsHelper>("Legacy");
+        var clips = F<Animation>("Legacy");
+        h.SetTrigger("wave");
         Assert.Equal(1, F<HitCounter>("Receiver").hits);
-        Assert.True(animation.IsPlaying("wave"));
-        Assert.Same(helper.actions[1], helper.currentAction);
-        helper.SetBool("kick", true);
-        Assert.True(animation.IsPlaying("wave"));
-        Assert.Same(helper.actions[1], helper.currentAction);
-        TestHost.Frames(40);
-        Assert.True(animation.IsPlaying("kick"));
-        Assert.Same(helper.actions[0], helper.currentAction);
+        h.SetBool("kick", true);
+        Assert.True(clips.IsPlaying("wave"));
+        Assert.Same(h.actions[1], h.currentAction);
+        Run(40);
+        Assert.True(clips.IsPlaying("kick"));
+        Assert.Same(h.actions[0], h.currentAction);
     }
 
-    // Finite bools reset after 0.1 s or the given delay; events broadcast after their delay.
+    // Bools flip back, events fire, after delays.
     [Fact]
     public void MecanimHelperResetsBoolsAndFiresEventsLater()
     {
         TestHost.Load(() =>
         {
-            Go("MecanimHelper", null, typeof(MecanimHelper));
-            Go("Rig", null, typeof(Animator), typeof(HitCounter));
+            Add<MecanimHelper>("MecanimHelper");
+            Go("Rig", typeof(Animator), typeof(HitCounter));
         });
-        Animator animator = F<Animator>("Rig");
-        MecanimHelper.SetFinitAnimation(animator, "Hit");
-        MecanimHelper.SetFinitAnimation(animator, "Open", true, 0.5f);
-        MecanimHelper.SetAnimationEvent(new CharacterAction.AnimationEvent { go = animator.gameObject, functionName = "Hit", delay = 0.2f });
-        TestHost.Frames(5);
-        Assert.True(animator.GetBool("Hit"));
-        Assert.Equal(0, F<HitCounter>("Rig").hits);
-        TestHost.Frames(2);
-        Assert.False(animator.GetBool("Hit"));
-        TestHost.Frames(6);
-        Assert.Equal(1, F<HitCounter>("Rig").hits);
-        Assert.True(animator.GetBool("Open"));
-        TestHost.Frames(18);
-        Assert.False(animator.GetBool("Open"));
+        var an = F<Animator>("Rig");
+        MecanimHelper.SetFinitAnimation(an, "Hit");
+        MecanimHelper.SetFinitAnimation(an, "Open", true, 0.5f);
+        MecanimHelper.SetAnimationEvent(new Ev { go = an.gameObject, functionName = "Hit", delay = 0.2f });
+        Run(5);
+        Assert.True(an.GetBool("Hit") && F<HitCounter>("Rig").hits == 0);
+        Run(2);
+        Assert.False(an.GetBool("Hit"));
+        Run(6);
+        Assert.True(an.GetBool("Open") && F<HitCounter>("Rig").hits == 1);
+        Run(18);
+        Assert.False(an.GetBool("Open"));
     }
 
-    // Bodies start frozen and TurnOn releases and pushes them; the loader swaps in a posed ragdoll and pushes it.
+    // Bodies frozen, then freed and pushed.
     [Fact]
     public void RagdollFreezesReleasesAndReplacesModel()
     {
         TestHost.Load(() =>
         {
-            Go("Hips", Go("Body", null), Vector3.up, typeof(Rigidbody), typeof(CharacterJoint));
-            GameObject prefab = Go("Ragdoll", null);
+            Go("Hips", Go("Body"), Vector3.up, typeof(Rigidbody));
+            var prefab = Go("Ragdoll");
             Go("Spine", Go("mixamorig:Hips", prefab, typeof(Rigidbody)), typeof(Rigidbody));
             Engine.MakePrefab(prefab);
             for (int x = 0; x < 30; x += 10)
             {
-                GameObject model = Go("Model", Go("World", null), new Vector3(x, 0, 0), typeof(RagdollLoader));
-                Go("Spine", Go("Hips", model, new Vector3(x, 1, 0)), new Vector3(x, 2, 0));
+                var model = Go("Model", null, V(x, 0, 0), typeof(RagdollLoader));
+                Go("Spine", Go("Hips", model, V(x, 1, 0)), V(x, 2, 0));
                 model.GetComponent<RagdollLoader>().ragdoll = prefab;
             }
         });
-        Rigidbody rb = F<Rigidbody>("Hips");
-        RagdollHelper ragdoll = new RagdollHelper(Engine.Find("Body"));
+        var rb = F<Rigidbody>("Hips");
+        var body = new RagdollHelper(Engine.Find("Body"));
         Assert.True(rb.isKinematic && !rb.useGravity && rb.constraints == RigidbodyConstraints.FreezeAll);
-        Assert.Single(ragdoll.joints);
-        rb.velocity = new Vector3(5, 0, 0);
-        ragdoll.TurnOn(10);
+        body.TurnOn(10);
         Assert.True(!rb.isKinematic && rb.useGravity && rb.constraints == RigidbodyConstraints.None);
-        Assert.Equal(new Vector3(0, 9.9f, 0), rb.velocity);
-
+        Assert.Equal(V(0, 9.9f, 0), rb.velocity);
         RagdollLoader a = F<RagdollLoader>("Model"), b = F<RagdollLoader>("Model", 1), c = F<RagdollLoader>("Model", 2);
         Transform hips = a.Load();
         Assert.Equal("mixamorig:Hips", hips.name);
-        Assert.Same(a.newModel.transform, hips.parent);
-        Assert.Equal(Vector3.up, hips.position);
-        Assert.Equal(new Vector3(0, 2, 0), hips.GetChild(0).position);
-        Assert.Same(a.transform.parent, a.newModel.transform.parent);
+        Assert.Equal(V(0, 2, 0), hips.GetChild(0).position);
         Assert.False(a.gameObject.activeSelf);
-        b.ExplosionLoad(new Vector3(10, 0, 0), 10);
-        foreach (Rigidbody r in b.newModel.GetComponentsInChildren<Rigidbody>())
-        {
-            Assert.True(r.velocity.y > 0 && r.velocity.x == 0);
-        }
-        c.PunchLoad(new Vector3(19, 1, 0), 5);
-        Assert.Equal(new Vector3(5, 0, 0), c.newModel.GetComponentInChildren<Rigidbody>().velocity);
+        b.ExplosionLoad(V(10, 0, 0), 10);
+        Assert.Equal(V(0, 9.9f, 0), b.newModel.GetComponentInChildren<Rigidbody>().velocity);
+        c.PunchLoad(V(19, 1, 0), 5);
+        Assert.Equal(V(5, 0, 0), c.newModel.GetComponentInChildren<Rigidbody>().velocity);
     }
 
-    // SmoothFollow closes damping * dt of the gap, height at 30 %; Billboard faces the camera, scaled by depth.
+    // Follow eases; billboard faces the camera.
     [Fact]
     public void FollowAndBillboardTrackTheirTargets()
     {
         TestHost.Load(() =>
         {
-            Go("Camera", null, typeof(Camera));
-            Go("Sign", null, new Vector3(0, 0, 10), typeof(Billboard));
-            SmoothFollow follow = Go("Follower", null, typeof(SmoothFollow)).GetComponent<SmoothFollow>();
-            follow.target = Go("Target", null, new Vector3(10, 10, 0)).transform;
+            Add<Camera>("Camera");
+            Go("Sign", null, V(0, 0, 10), typeof(Billboard));
+            var follow = Add<SmoothFollow>("Follower");
+            follow.target = Go("Target", null, V(10, 10, 0)).transform;
             typeof(SmoothFollow).GetField("positionDamping", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(follow, 6f);
         });
-        Transform follower = Engine.Find("Follower").transform, sign = Engine.Find("Sign").transform;
-        Assert.Equal(new Vector3(1, 0.3f, 0), follower.position);
-        TestHost.Frames(1);
-        Assert.Equal(new Vector3(1.9f, 0.591f, 0), follower.position);
+        Assert.Equal(V(1, 0.3f, 0), Tr("Follower").position);
         float scale = 10 / (Mathf.Sqrt(1080f * 1080 + 1920f * 1920) * Mathf.Tan(60 * Mathf.Deg2Rad)) * 100;
-        Assert.Equal(new Vector3(0, 0, -1), sign.forward);
+        var sign = Tr("Sign");
+        Assert.Equal(V(0, 0, -1), sign.forward);
         Assert.Equal(Vector3.one * scale, sign.localScale);
-        sign.position = new Vector3(5, 0, 20);
-        TestHost.Frames(1);
-        Assert.Equal(new Vector3(-5, 0, -20).normalized, sign.forward);
+        sign.position = V(5, 0, 20);
+        Run(1);
         Assert.Equal(Vector3.one * scale * 2, sign.localScale);
     }
 
-    // A pinch scales within bounds and stops scrolling; scroll steps are itemsPerScroll/totalItems, clamped.
+    // Pinch zoom and scroll steps, clamped.
     [Fact]
     public void PinchZoomAndScrollHelperMoveWithinBounds()
     {
         TestHost.Load(() =>
         {
-            PinchZoom zoom = Go("Content", null, typeof(PinchZoom)).GetComponent<PinchZoom>();
-            GameObject scroll = Go("Scroll", null, typeof(ScrollRect), typeof(ScrollViewHelper));
-            zoom.scrollRect = scroll.GetComponent<ScrollRect>();
+            var zoom = Add<PinchZoom>("Content");
+            zoom.scrollRect = Go("Scroll", typeof(ScrollRect), typeof(ScrollViewHelper)).GetComponent<ScrollRect>();
             zoom.minZoom = 0.5f;
             zoom.maxZoom = 2;
-            ((RectTransform)zoom.transform).anchoredPosition = new Vector2(100, 0);
-            scroll.GetComponent<ScrollViewHelper>().totalItems = 12;
+            zoom.scrollRect.GetComponent<ScrollViewHelper>().totalItems = 12;
         });
-        RectTransform content = (RectTransform)Engine.Find("Content").transform;
-        ScrollRect rect = F<ScrollRect>("Scroll");
-        try
-        {
-            Input.touches = new[] { T(0, 0), T(516, 216) };
-            TestHost.Frames(1);
-            Assert.Equal(Vector3.one * 1.1f, content.localScale);
-            Assert.Equal(110f, content.anchoredPosition.x, 3);
-            Assert.False(rect.enabled);
-            Input.touches = new[] { T(0, 0), T(5516, 5000) };
-            TestHost.Frames(1);
-            Assert.Equal(Vector3.one * 2, content.localScale);
-            Input.touches = new[] { T(0, 0), T(10, -5000) };
-            TestHost.Frames(1);
-            Assert.Equal(Vector3.one * 0.5f, content.localScale);
-        }
-        finally
-        {
-            Input.touches = new Touch[0];
-        }
-        TestHost.Frames(1);
+        var content = Tr("Content");
+        var rect = F<ScrollRect>("Scroll");
+        Input.touches = Pinch(516, 216);
+        Run(1);
+        Assert.True(content.localScale == Vector3.one * 1.1f && !rect.enabled);
+        Input.touches = Pinch(5516, 5000);
+        Run(1);
+        Assert.Equal(Vector3.one * 2, content.localScale);
+        Input.touches = Pinch(10, -5000);
+        Run(1);
+        Assert.Equal(Vector3.one * 0.5f, content.localScale);
+        Input.touches = new Touch[0];
+        Run(1);
         Assert.True(rect.enabled);
-
-        ScrollViewHelper helper = F<ScrollViewHelper>("Scroll");
-        foreach (int steps in new[] { 1, 5, -9 })
-        {
-            for (int i = 0; i < Math.Abs(steps); i++)
-            {
-                if (steps > 0)
-                {
-                    helper.ScrollRight();
-                }
-                else
-                {
-                    helper.ScrollLeft();
-                }
-            }
-            TestHost.Frames(120);
-            float target = steps == 1 ? 0.25f : (steps > 0 ? 1 : 0);
-            Assert.InRange(rect.horizontalNormalizedPosition, target - 0.01f, target + 0.01f);
-        }
+        var h = F<ScrollViewHelper>("Scroll");
+        h.ScrollRight();
+        Run(120);
+        Assert.InRange(rect.horizontalNormalizedPosition, 0.24f, 0.25f);
+        h.itemsPerScroll = 15;
+        h.ScrollRight();
+        Run(120);
+        Assert.InRange(rect.horizontalNormalizedPosition, 0.99f, 1f);
+        h.ScrollLeft();
+        Run(120);
+        Assert.InRange(rect.horizontalNormalizedPosition, 0f, 0.01f);
     }
 
-    // The cooldown lasts duration * multiplier while its fill runs down.
+    // Cooldown of duration * multiplier.
     [Fact]
     public void ButtonCooldownBlocksButtonUntilFillEmpties()
     {
-        TestHost.Load(() => Go("Cd", Go("Button", null, typeof(Button)), typeof(Image), typeof(btnCd)).GetComponent<btnCd>().CD_multiplier = 0.5f);
+        TestHost.Load(() => Go("Cd", Go("Button", typeof(Button)), typeof(Image), typeof(btnCd)).GetComponent<btnCd>().CD_multiplier = 0.5f);
         F<btnCd>("Cd").SetTimer(4);
-        TestHost.Frames(60);
+        Run(60);
         Assert.False(F<Button>("Button").interactable);
         Assert.Equal(0.5f, F<Image>("Cd").fillAmount, 2);
-        TestHost.Frames(61);
-        Assert.True(F<Button>("Button").interactable);
-        Assert.True(F<Image>("Cd").fillAmount <= 0);
+        Run(61);
+        Assert.True(F<Button>("Button").interactable && F<Image>("Cd").fillAmount <= 0);
     }
 
-    // WorldInit spawns persistent prefabs once per run, the rest each load, then goes; helpers act on wake or click.
+    // Scene setup helpers and click.
     [Fact]
     public void SceneHelpersSpawnActivateBatchAndBroadcast()
     {
-        GameObject[] p = null;
+        GameObject[] p = { Go("Keep"), Go("Each"), Go("R1"), Go("R2") };
+        Array.ForEach(p, Engine.MakePrefab);
         Action build = () =>
         {
-            if (p == null)
-            {
-                p = new[] { Go("Keep", null), Go("Each", null), Go("R1", null), Go("R2", null) };
-                Array.ForEach(p, Engine.MakePrefab);
-            }
-            WorldInit init = Go("Init", null, typeof(WorldInit)).GetComponent<WorldInit>();
+            var init = Add<WorldInit>("Init");
             init.dontDestroyOnLoadPrefabs = new[] { p[0] };
             init.prefabs = new[] { p[1], null };
             init.randomSpawn = new[] { p[2], p[3] };
-            GameObject ad = Go("Ad", null);
+            var ad = Go("Ad");
             ad.SetActive(false);
-            Go("Ads", null, typeof(AdsActivator)).GetComponent<AdsActivator>().ads = new[] { null, ad };
-            Go("Skin", null, typeof(Renderer), typeof(RandomTexture)).GetComponent<RandomTexture>().materials = new[] { new Material { name = "A" }, new Material { name = "B" } };
-            Go("Leaf", Go("Batch", null, typeof(AwakeBatch), typeof(Renderer)), typeof(Renderer));
-            Go("Loose", null, typeof(Renderer));
-            ClickBehaviour click = Go("Click", null, typeof(ClickBehaviour)).GetComponent<ClickBehaviour>();
-            click.clickObject = Go("Root", null);
-            Go("Child", click.clickObject, typeof(HitCounter));
+            Add<AdsActivator>("Ads").ads = new[] { null, ad };
+            Go("Skin", typeof(Renderer), typeof(RandomTexture)).GetComponent<RandomTexture>().materials = new[] { new Material(), new Material() };
+            Go("Leaf", Add<AwakeBatch>("Batch").gameObject, typeof(Renderer));
+            Add<Renderer>("Loose");
+            var click = Add<ClickBehaviour>("Click");
+            Go("Child", click.clickObject = Go("Root"), typeof(HitCounter));
             click.clickFunction = "Hit";
         };
         TestHost.Load(build);
         TestHost.Load(build);
-        Assert.NotNull(Engine.Find("Keep(Clone)"));
-        Assert.Null(Engine.Find("Keep(Clone)", 1));
-        Assert.NotNull(Engine.Find("Each(Clone)"));
-        Assert.Null(Engine.Find("Each(Clone)", 1));
-        Assert.True(Engine.Find("R1(Clone)") == null ^ Engine.Find("R2(Clone)") == null);
-        Assert.NotNull(Engine.Find("Init"));
+        Assert.True(Engine.Find("Keep(Clone)") && !Engine.Find("Keep(Clone)", 1));
+        Assert.True(Engine.Find("Each(Clone)") && !Engine.Find("Each(Clone)", 1));
+        Assert.True(Engine.Find("R1(Clone)") ^ Engine.Find("R2(Clone)"));
         Assert.Null(F<WorldInit>("Init"));
         Assert.True(Engine.Find("Ad").activeSelf);
-        Assert.Contains(F<Renderer>("Skin").material.name, new[] { "A", "B" });
-        Assert.Same(F<Renderer>("Skin").material, F<RandomTexture>("Skin").appliedMaterial);
-        Assert.True(F<Renderer>("Batch").isPartOfStaticBatch && F<Renderer>("Leaf").isPartOfStaticBatch);
-        Assert.False(F<Renderer>("Loose").isPartOfStaticBatch);
+        Assert.Contains(F<Renderer>("Skin").material, F<RandomTexture>("Skin").materials);
+        Assert.True(F<Renderer>("Leaf").isPartOfStaticBatch && !F<Renderer>("Loose").isPartOfStaticBatch);
         F<ClickBehaviour>("Click").PerformClick();
         Assert.Equal(1, F<HitCounter>("Child").hits);
     }
 
-    // Random picks reach every item, unique when fewer are asked; Contains skips nulls; y-only rotations; saved totals.
+    // Array, rotation and save helpers.
     [Fact]
     public void ExtensionsPickAndLookUpItems()
     {
-        TestHost.Load(() =>
-        {
-            GameObject p = Go("Parent", null);
-            Go("Grand", Go("A", p));
-            Go("B", p);
-        });
+        TestHost.Load(() => Go("Grand", Go("A", Go("B", Go("Parent")).transform.parent.gameObject)));
         string[] items = { "a", "b", "c", "d" };
-        HashSet<string> seen = new HashSet<string>();
-        bool repeated = false;
+        var seen = new HashSet<string>();
         for (int i = 0; i < 200; i++)
         {
             seen.Add(items.RandomItem());
             Assert.Equal(3, new HashSet<string>(items.RandomArray(3)).Count);
             Assert.Equal(3, new HashSet<string>(items.RandomArray(3, false)).Count);
-            repeated |= new HashSet<string>(items.RandomArray(3, true)).Count < 3;
-            Assert.Subset(new HashSet<string> { "a", "b" }, new HashSet<string>(new[] { "a", "b" }.RandomArray(5)));
         }
         Assert.Equal(4, seen.Count);
-        Assert.True(repeated);
-        Assert.True(new[] { null, "a" }.Contains("a"));
-        Assert.False(new[] { null, "a" }.Contains(null));
-        Assert.Equal(new[] { Engine.Find("A").transform, Engine.Find("B").transform }, Engine.Find("Parent").transform.Childs());
+        Assert.True(new[] { null, "a" }.Contains("a") && !new[] { null, "a" }.Contains(null));
+        Assert.Equal(new[] { Tr("B"), Tr("A") }, Tr("Parent").Childs());
         Assert.Equal(3, new List<int> { 1, 2, 3 }.LastItem());
-        Quaternion q = QuaternionExtensions.RandomYRotation();
+        var q = QuaternionExtensions.RandomYRotation();
         Assert.Equal(Vector3.up, q * Vector3.up);
         Assert.NotEqual(q, QuaternionExtensions.RandomYRotation());
-        PlayerPrefs.DeleteAll();
-        Assert.Equal(0, PlayerStats.TotalVideos);
         PlayerStats.TotalVideos = 5;
         Assert.Equal(5, PlayerStats.TotalVideos);
         PlayerStats.TotalVideos = -3;

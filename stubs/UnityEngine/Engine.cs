@@ -350,19 +350,44 @@ namespace UnityEngine
         }
 
         /// <summary>
-        /// Copies what the engine serializes: public and [SerializeField] fields, not delegates.
+        /// What the engine serializes: public and [SerializeField] fields, not delegates.
         /// </summary>
-        static void CopyFields(Object source, Object copy, Dictionary<Object, Object> copies)
+        static List<FieldInfo> SerializedFields(Type type)
         {
-            for (Type t = source.GetType(); t != typeof(Component) && t != typeof(Object); t = t.BaseType)
+            List<FieldInfo> fields = new List<FieldInfo>();
+            for (Type t = type; t != typeof(Component) && t != typeof(Object); t = t.BaseType)
             {
                 foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
-                    if ((f.IsPublic || f.IsDefined(typeof(SerializeField), false)) && !f.IsNotSerialized && !typeof(Delegate).IsAssignableFrom(f.FieldType))
+                    if ((f.IsPublic || f.IsDefined(typeof(SerializeField), false)) && !f.IsDefined(typeof(NonSerializedAttribute), false) && !typeof(Delegate).IsAssignableFrom(f.FieldType))
                     {
-                        f.SetValue(copy, Remap(f.GetValue(source), copies));
+                        fields.Add(f);
                     }
                 }
+            }
+            return fields;
+        }
+
+        /// <summary>
+        /// As the engine's serializer does, a new component's fields of [Serializable] classes are never null.
+        /// </summary>
+        internal static void FillSerializable(Component c)
+        {
+            foreach (FieldInfo f in SerializedFields(c.GetType()))
+            {
+                Type type = f.FieldType;
+                if (f.GetValue(c) == null && type.IsClass && type.IsDefined(typeof(SerializableAttribute), false) && !type.IsArray && !type.IsGenericType && type != typeof(string))
+                {
+                    f.SetValue(c, Activator.CreateInstance(type));
+                }
+            }
+        }
+
+        static void CopyFields(Object source, Object copy, Dictionary<Object, Object> copies)
+        {
+            foreach (FieldInfo f in SerializedFields(source.GetType()))
+            {
+                f.SetValue(copy, Remap(f.GetValue(source), copies));
             }
         }
 

@@ -144,6 +144,7 @@ namespace UnityEngine
         public Component AddComponent(Type type)
         {
             Component component = Attach((Component)Activator.CreateInstance(type, true));
+            Engine.FillSerializable(component);
             Engine.Sync(component);
             return component;
         }
