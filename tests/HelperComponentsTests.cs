@@ -4,7 +4,7 @@ using System.Reflection;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
-using Ev = CharacterAction.AnimationEvent;
+using AnimationEvent = CharacterAction.AnimationEvent;
 
 public class HitCounter : MonoBehaviour
 {
@@ -18,38 +18,38 @@ public class HitCounter : MonoBehaviour
 
 public class HelperComponentsTests
 {
-    static GameObject Go(string n, GameObject p, Vector3 pos, params Type[] t)
+    static GameObject Go(string name, GameObject parent, Vector3 pos, params Type[] types)
     {
-        var go = new GameObject(n, t);
-        go.transform.parent = p?.transform;
+        var go = new GameObject(name, types);
+        go.transform.parent = parent?.transform;
         go.transform.position = pos;
         return go;
     }
 
-    static GameObject Go(string n, GameObject p, params Type[] t) => Go(n, p, Vector3.zero, t);
+    static GameObject Go(string name, GameObject parent, params Type[] types) => Go(name, parent, Vector3.zero, types);
 
-    static GameObject Go(string n, params Type[] t) => Go(n, null, Vector3.zero, t);
+    static GameObject Go(string name, params Type[] types) => Go(name, null, Vector3.zero, types);
 
-    static T Add<T>(string n) where T : Component => Go(n, typeof(T)).GetComponent<T>();
+    static T Add<T>(string name) where T : Component => Go(name, typeof(T)).GetComponent<T>();
 
-    static T F<T>(string n, int i = 0) where T : class => TestHost.Find<T>(n, i);
+    static T Find<T>(string name, int index = 0) where T : class => TestHost.Find<T>(name, index);
 
-    static Transform Tr(string n) => Engine.Find(n).transform;
+    static Transform TransformOf(string name) => Engine.Find(name).transform;
 
-    static Vector3 V(float x, float y, float z) => new Vector3(x, y, z);
+    static Vector3 Vector(float x, float y, float z) => new Vector3(x, y, z);
 
     static void Run(int frames) => TestHost.Frames(frames);
 
     static Touch[] Pinch(float x, float dx) => new[] { new Touch(), new Touch { position = new Vector2(x, 0), deltaPosition = new Vector2(dx, 0) } };
 
-    static CharacterAction Act(string n, bool cut, params Ev[] e) => new CharacterAction { name = n, animationName = n, interrupt = cut, events = e };
+    static CharacterAction Act(string n, bool cut, params AnimationEvent[] e) => new CharacterAction { name = n, animationName = n, interrupt = cut, events = e };
 
     // (20 + videos * 2) * (1 - 0.06 * level).
     [Fact]
     public void EditingDurationFollowsVideosAndEditingLevel()
     {
         TestHost.StartGame();
-        var player = F<Player>("Player");
+        var player = Find<Player>("Player");
         var make = player.GetAbility<MakeVideoAbility>();
         player.GetAbility<EditingAbility>().level = 5;
         VideoController.Instance.videos = new List<Video>(new Video[10]);
@@ -64,21 +64,21 @@ public class HelperComponentsTests
     {
         TestHost.Load(() =>
         {
-            var o = Go("Owner", null, V(3, 0, 4), typeof(Animal));
-            o.transform.eulerAngles = V(30, 90, 0);
+            var o = Go("Owner", null, Vector(3, 0, 4), typeof(Animal));
+            o.transform.eulerAngles = Vector(30, 90, 0);
             Go("C", o, typeof(CharismaAbility));
             Go("S", o, typeof(StatAbility));
             Go("E", o, typeof(EditingAbility));
-            o.GetComponent<Animal>().mapMark = Go("Mark", null, V(0, 5, 0));
+            o.GetComponent<Animal>().mapMark = Go("Mark", null, Vector(0, 5, 0));
         });
-        var a = F<Animal>("Owner");
-        Ability c = F<Ability>("C"), s = F<Ability>("S"), e = F<Ability>("E");
+        var a = Find<Animal>("Owner");
+        Ability c = Find<Ability>("C"), s = Find<Ability>("S"), e = Find<Ability>("E");
         Assert.Same(s, a.GetAbility<StatAbility>());
         Assert.Same(c, a.GetAbility<PassiveAbility>());
         Assert.Same(e, a.GetAbility<EditingAbility>());
         Assert.Equal(new[] { c, s, e }, a.GetAbilities<StatAbility>());
-        Assert.Equal(V(3, 5, 4), Tr("Mark").position);
-        Assert.Equal(V(1, 0, 0), Tr("Mark").forward);
+        Assert.Equal(Vector(3, 5, 4), TransformOf("Mark").position);
+        Assert.Equal(Vector(1, 0, 0), TransformOf("Mark").forward);
     }
 
     // Animator parameters, else legacy actions.
@@ -91,21 +91,21 @@ public class HelperComponentsTests
             var anim = Go("Legacy", typeof(AnimationsHelper), typeof(Animation)).GetComponent<Animation>();
             anim.clips.AddRange(Array.ConvertAll(new[] { "idle", "wave", "kick" }, n => new AnimationClip { name = n, length = 0.5f }));
             anim.clip = anim.clips[0];
-            var hit = new Ev { go = Go("Receiver", typeof(HitCounter)), functionName = "Hit" };
+            var hit = new AnimationEvent { go = Go("Receiver", typeof(HitCounter)), functionName = "Hit" };
             var h = anim.GetComponent<AnimationsHelper>();
             h.actions = new[] { Act("idle", true), Act("wave", true, hit), Act("kick", false) };
             h.currentAction = h.actions[0];
         });
-        var m = F<AnimationsHelper>("Mecanim");
+        var m = Find<AnimationsHelper>("Mecanim");
         m.SetBool("Run", true);
         m.SetBool("Hide", false);
         m.SetTrigger("Jump");
-        var rig = F<Animator>("Rig");
+        var rig = Find<Animator>("Rig");
         Assert.True(rig.GetBool("Run") && !rig.GetBool("Hide") && rig.GetBool("Jump"));
-        var h = F<AnimationsHelper>("Legacy");
-        var clips = F<Animation>("Legacy");
+        var h = Find<AnimationsHelper>("Legacy");
+        var clips = Find<Animation>("Legacy");
         h.SetTrigger("wave");
-        Assert.Equal(1, F<HitCounter>("Receiver").hits);
+        Assert.Equal(1, Find<HitCounter>("Receiver").hits);
         h.SetBool("kick", true);
         Assert.True(clips.IsPlaying("wave"));
         Assert.Same(h.actions[1], h.currentAction);
@@ -123,16 +123,16 @@ public class HelperComponentsTests
             Add<MecanimHelper>("MecanimHelper");
             Go("Rig", typeof(Animator), typeof(HitCounter));
         });
-        var an = F<Animator>("Rig");
+        var an = Find<Animator>("Rig");
         MecanimHelper.SetFinitAnimation(an, "Hit");
         MecanimHelper.SetFinitAnimation(an, "Open", true, 0.5f);
-        MecanimHelper.SetAnimationEvent(new Ev { go = an.gameObject, functionName = "Hit", delay = 0.2f });
+        MecanimHelper.SetAnimationEvent(new AnimationEvent { go = an.gameObject, functionName = "Hit", delay = 0.2f });
         Run(5);
-        Assert.True(an.GetBool("Hit") && F<HitCounter>("Rig").hits == 0);
+        Assert.True(an.GetBool("Hit") && Find<HitCounter>("Rig").hits == 0);
         Run(2);
         Assert.False(an.GetBool("Hit"));
         Run(6);
-        Assert.True(an.GetBool("Open") && F<HitCounter>("Rig").hits == 1);
+        Assert.True(an.GetBool("Open") && Find<HitCounter>("Rig").hits == 1);
         Run(18);
         Assert.False(an.GetBool("Open"));
     }
@@ -149,26 +149,26 @@ public class HelperComponentsTests
             Engine.MakePrefab(prefab);
             for (int x = 0; x < 30; x += 10)
             {
-                var model = Go("Model", null, V(x, 0, 0), typeof(RagdollLoader));
-                Go("Spine", Go("Hips", model, V(x, 1, 0)), V(x, 2, 0));
+                var model = Go("Model", null, Vector(x, 0, 0), typeof(RagdollLoader));
+                Go("Spine", Go("Hips", model, Vector(x, 1, 0)), Vector(x, 2, 0));
                 model.GetComponent<RagdollLoader>().ragdoll = prefab;
             }
         });
-        var rb = F<Rigidbody>("Hips");
+        var rb = Find<Rigidbody>("Hips");
         var body = new RagdollHelper(Engine.Find("Body"));
         Assert.True(rb.isKinematic && !rb.useGravity && rb.constraints == RigidbodyConstraints.FreezeAll);
         body.TurnOn(10);
         Assert.True(!rb.isKinematic && rb.useGravity && rb.constraints == RigidbodyConstraints.None);
-        Assert.Equal(V(0, 9.9f, 0), rb.velocity);
-        RagdollLoader a = F<RagdollLoader>("Model"), b = F<RagdollLoader>("Model", 1), c = F<RagdollLoader>("Model", 2);
+        Assert.Equal(Vector(0, 9.9f, 0), rb.velocity);
+        RagdollLoader a = Find<RagdollLoader>("Model"), b = Find<RagdollLoader>("Model", 1), c = Find<RagdollLoader>("Model", 2);
         Transform hips = a.Load();
         Assert.Equal("mixamorig:Hips", hips.name);
-        Assert.Equal(V(0, 2, 0), hips.GetChild(0).position);
+        Assert.Equal(Vector(0, 2, 0), hips.GetChild(0).position);
         Assert.False(a.gameObject.activeSelf);
-        b.ExplosionLoad(V(10, 0, 0), 10);
-        Assert.Equal(V(0, 9.9f, 0), b.newModel.GetComponentInChildren<Rigidbody>().velocity);
-        c.PunchLoad(V(19, 1, 0), 5);
-        Assert.Equal(V(5, 0, 0), c.newModel.GetComponentInChildren<Rigidbody>().velocity);
+        b.ExplosionLoad(Vector(10, 0, 0), 10);
+        Assert.Equal(Vector(0, 9.9f, 0), b.newModel.GetComponentInChildren<Rigidbody>().velocity);
+        c.PunchLoad(Vector(19, 1, 0), 5);
+        Assert.Equal(Vector(5, 0, 0), c.newModel.GetComponentInChildren<Rigidbody>().velocity);
     }
 
     // Follow eases; billboard faces the camera.
@@ -178,17 +178,17 @@ public class HelperComponentsTests
         TestHost.Load(() =>
         {
             Add<Camera>("Camera");
-            Go("Sign", null, V(0, 0, 10), typeof(Billboard));
+            Go("Sign", null, Vector(0, 0, 10), typeof(Billboard));
             var follow = Add<SmoothFollow>("Follower");
-            follow.target = Go("Target", null, V(10, 10, 0)).transform;
+            follow.target = Go("Target", null, Vector(10, 10, 0)).transform;
             typeof(SmoothFollow).GetField("positionDamping", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(follow, 6f);
         });
-        Assert.Equal(V(1, 0.3f, 0), Tr("Follower").position);
+        Assert.Equal(Vector(1, 0.3f, 0), TransformOf("Follower").position);
         float scale = 10 / (Mathf.Sqrt(1080f * 1080 + 1920f * 1920) * Mathf.Tan(60 * Mathf.Deg2Rad)) * 100;
-        var sign = Tr("Sign");
-        Assert.Equal(V(0, 0, -1), sign.forward);
+        var sign = TransformOf("Sign");
+        Assert.Equal(Vector(0, 0, -1), sign.forward);
         Assert.Equal(Vector3.one * scale, sign.localScale);
-        sign.position = V(5, 0, 20);
+        sign.position = Vector(5, 0, 20);
         Run(1);
         Assert.Equal(Vector3.one * scale * 2, sign.localScale);
     }
@@ -205,8 +205,8 @@ public class HelperComponentsTests
             zoom.maxZoom = 2;
             zoom.scrollRect.GetComponent<ScrollViewHelper>().totalItems = 12;
         });
-        var content = Tr("Content");
-        var rect = F<ScrollRect>("Scroll");
+        var content = TransformOf("Content");
+        var rect = Find<ScrollRect>("Scroll");
         Input.touches = Pinch(516, 216);
         Run(1);
         Assert.True(content.localScale == Vector3.one * 1.1f && !rect.enabled);
@@ -219,7 +219,7 @@ public class HelperComponentsTests
         Input.touches = new Touch[0];
         Run(1);
         Assert.True(rect.enabled);
-        var h = F<ScrollViewHelper>("Scroll");
+        var h = Find<ScrollViewHelper>("Scroll");
         h.ScrollRight();
         Run(120);
         Assert.InRange(rect.horizontalNormalizedPosition, 0.24f, 0.25f);
@@ -237,12 +237,12 @@ public class HelperComponentsTests
     public void ButtonCooldownBlocksButtonUntilFillEmpties()
     {
         TestHost.Load(() => Go("Cd", Go("Button", typeof(Button)), typeof(Image), typeof(btnCd)).GetComponent<btnCd>().CD_multiplier = 0.5f);
-        F<btnCd>("Cd").SetTimer(4);
+        Find<btnCd>("Cd").SetTimer(4);
         Run(60);
-        Assert.False(F<Button>("Button").interactable);
-        Assert.Equal(0.5f, F<Image>("Cd").fillAmount, 2);
+        Assert.False(Find<Button>("Button").interactable);
+        Assert.Equal(0.5f, Find<Image>("Cd").fillAmount, 2);
         Run(61);
-        Assert.True(F<Button>("Button").interactable && F<Image>("Cd").fillAmount <= 0);
+        Assert.True(Find<Button>("Button").interactable && Find<Image>("Cd").fillAmount <= 0);
     }
 
     // Scene setup helpers and click.
@@ -272,12 +272,12 @@ public class HelperComponentsTests
         Assert.True(Engine.Find("Keep(Clone)") && !Engine.Find("Keep(Clone)", 1));
         Assert.True(Engine.Find("Each(Clone)") && !Engine.Find("Each(Clone)", 1));
         Assert.True(Engine.Find("R1(Clone)") ^ Engine.Find("R2(Clone)"));
-        Assert.Null(F<WorldInit>("Init"));
+        Assert.Null(Find<WorldInit>("Init"));
         Assert.True(Engine.Find("Ad").activeSelf);
-        Assert.Contains(F<Renderer>("Skin").material, F<RandomTexture>("Skin").materials);
-        Assert.True(F<Renderer>("Leaf").isPartOfStaticBatch && !F<Renderer>("Loose").isPartOfStaticBatch);
-        F<ClickBehaviour>("Click").PerformClick();
-        Assert.Equal(1, F<HitCounter>("Child").hits);
+        Assert.Contains(Find<Renderer>("Skin").material, Find<RandomTexture>("Skin").materials);
+        Assert.True(Find<Renderer>("Leaf").isPartOfStaticBatch && !Find<Renderer>("Loose").isPartOfStaticBatch);
+        Find<ClickBehaviour>("Click").PerformClick();
+        Assert.Equal(1, Find<HitCounter>("Child").hits);
     }
 
     // Array, rotation and save helpers.
@@ -295,7 +295,7 @@ public class HelperComponentsTests
         }
         Assert.Equal(4, seen.Count);
         Assert.True(new[] { null, "a" }.Contains("a") && !new[] { null, "a" }.Contains(null));
-        Assert.Equal(new[] { Tr("B"), Tr("A") }, Tr("Parent").Childs());
+        Assert.Equal(new[] { TransformOf("B"), TransformOf("A") }, TransformOf("Parent").Childs());
         Assert.Equal(3, new List<int> { 1, 2, 3 }.LastItem());
         var q = QuaternionExtensions.RandomYRotation();
         Assert.Equal(Vector3.up, q * Vector3.up);
