@@ -20,7 +20,14 @@ public static class Program
         string line;
         while ((line = Console.ReadLine()) != null)
         {
-            Execute(line);
+            try
+            {
+                Execute(line);
+            }
+            catch (FormatException)
+            {
+                Console.WriteLine("Unknown command: " + line.Trim());
+            }
             Engine.Frame(FrameTime);
         }
     }
@@ -40,8 +47,9 @@ public static class Program
         }
         if (command == "frames" && words.Length > 1)
         {
+            int count = int.Parse(words[1]);
             float seconds = words.Length > 2 ? float.Parse(words[2], CultureInfo.InvariantCulture) : FrameTime;
-            for (int i = 0; i < int.Parse(words[1]); i++)
+            for (int i = 0; i < count; i++)
             {
                 Engine.Frame(seconds);
             }

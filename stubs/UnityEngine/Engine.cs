@@ -26,6 +26,11 @@ namespace UnityEngine
         /// </summary>
         public static void LoadScene(int index)
         {
+            if (!scenes.ContainsKey(index))
+            {
+                Debug.LogError("Scene with build index " + index + " couldn't be loaded");
+                return;
+            }
             foreach (GameObject go in objects.ToArray())
             {
                 if (go.transform.parent == null && !go.keep && !go.prefab)
