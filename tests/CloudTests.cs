@@ -63,8 +63,7 @@ public class CloudTests
     {
         InStore(store =>
         {
-            // The inspector makes the serialized data object.
-            TestHost.Load(() => new GameObject("Balance", typeof(BalanceSheet)).GetComponent<BalanceSheet>().baseCloudData = new BalanceSheet.BaseCloudData());
+            TestHost.Load(() => new GameObject("Balance", typeof(BalanceSheet)));
             BalanceSheet.BaseCloudData data = BalanceSheet.Instance.baseCloudData;
             foreach (string book in new[] { "Full", "Empty", "NoSheet" })
             {
