@@ -230,7 +230,6 @@ namespace UnityEngine
         internal List<Transform> children = new List<Transform>();
 
         public Vector3 position { get { return worldPosition; } set { worldPosition = value; } }
-        public Vector3 localPosition { get { return worldPosition; } set { worldPosition = value; } }
         public Quaternion rotation { get { return worldRotation; } set { worldRotation = value; } }
         public Quaternion localRotation { get { return worldRotation; } set { worldRotation = value; } }
         public Vector3 eulerAngles { get { return worldRotation.eulerAngles; } set { worldRotation = Quaternion.Euler(value); } }
