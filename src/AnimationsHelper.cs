@@ -110,13 +110,13 @@ public class AnimationsHelper : MonoBehaviour
         {
             if (actions[i].name == _name)
             {
-                actions[i].Act();
                 // Events fire even when the clip is only queued; currentAction changes only when
                 // the clip starts right away.
                 if (PlayAnimation(actions[i]))
                 {
                     currentAction = actions[i];
                 }
+                actions[i].Act();
                 break;
             }
         }

@@ -88,12 +88,12 @@ public class HelperComponentsTests
         TestHost.Load(() =>
         {
             Go("Rig", Go("Mecanim", typeof(AnimationsHelper)), typeof(Animator));
-            var anim = Go("Legacy", typeof(AnimationsHelper), typeof(Animation)).GetComponent<Animation>();
+            var anim = Go("Clips", Go("Legacy", typeof(AnimationsHelper)), typeof(Animation), typeof(HitCounter)).GetComponent<Animation>();
             anim.clips.AddRange(Array.ConvertAll(new[] { "idle", "wave", "kick" }, n => new AnimationClip { name = n, length = 0.5f }));
             anim.clip = anim.clips[0];
             var hit = new AnimationEvent { go = Go("Receiver", typeof(HitCounter)), functionName = "Hit" };
-            var h = anim.GetComponent<AnimationsHelper>();
-            h.actions = new[] { Act("idle", true), Act("wave", true, hit), Act("kick", false) };
+            var h = anim.transform.parent.GetComponent<AnimationsHelper>();
+            h.actions = new[] { Act("idle", true), Act("wave", true, hit), Act("kick", false, new AnimationEvent { functionName = "Hit" }) };
             h.currentAction = h.actions[0];
         });
         var m = Find<AnimationsHelper>("Mecanim");
@@ -103,11 +103,11 @@ public class HelperComponentsTests
         var rig = Find<Animator>("Rig");
         Assert.True(rig.GetBool("Run") && !rig.GetBool("Hide") && rig.GetBool("Jump"));
         var h = Find<AnimationsHelper>("Legacy");
-        var clips = Find<Animation>("Legacy");
+        var clips = Find<Animation>("Clips");
         h.SetTrigger("wave");
         Assert.Equal(1, Find<HitCounter>("Receiver").hits);
         h.SetBool("kick", true);
-        Assert.True(clips.IsPlaying("wave"));
+        Assert.True(clips.IsPlaying("wave") && Find<HitCounter>("Clips").hits == 1 && Find<HitCounter>("Receiver").hits == 1);
         Assert.Same(h.actions[1], h.currentAction);
         Run(40);
         Assert.True(clips.IsPlaying("kick"));

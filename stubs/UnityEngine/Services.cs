@@ -139,10 +139,7 @@ namespace UnityEngine.SceneManagement
     }
 }
 
+// Empty: declared so the scripts' "using UnityEngine.Events;" compile.
 namespace UnityEngine.Events
 {
-    /// <summary>
-    /// Empty: the namespace exists so the scripts' usings compile.
-    /// </summary>
-    internal static class NamespaceAnchor { }
 }
