@@ -18,15 +18,14 @@ public static class ArrayExtensions
         T[] new_array = new T[count];
         for (int i = 0; i < count; i++)
         {
-            // Unique picks only when fewer are asked for than the array holds; otherwise
-            // duplicates are allowed, because filling count slots from fewer elements could never
-            // finish.
-            if (count < array.Length)
+            // Unique picks only when fewer are asked for than the array holds distinct values;
+            // otherwise duplicates are allowed, because filling count slots from fewer values could
+            // never finish.
+            if (count < array.Distinct().Count())
             {
                 T item = array.RandomItem();
-                // Empty slots still hold default(T), so for value types a legitimate default item
-                // counts as taken; with many equal items the loop may never end.
-                while (new_array.Contains(item))
+                // Only the slots filled so far count as taken.
+                while (new_array.Take(i).Contains(item))
                 {
                     item = array.RandomItem();
                 }
@@ -47,13 +46,13 @@ public static class ArrayExtensions
         T[] new_array = new T[count];
         for (int i = 0; i < count; i++)
         {
-            if (count < array.Length)
+            if (count < array.Distinct().Count())
             {
                 T item = array.RandomItem();
 
                 if (!canRepeat)
                 {
-                    while (new_array.Contains(item))
+                    while (new_array.Take(i).Contains(item))
                     {
                         item = array.RandomItem();
                     }

@@ -25,6 +25,9 @@ public class BalanceSheetShop : MonoBehaviour {
 
 	public void LoadData(BaseCloudDataShop[] source)
 	{
+		// The table is not serialized, so the first rows to arrive size it.
+		if (baseCloudData.levelPrices == null && source.Length > 0)
+			baseCloudData.levelPrices = new int[source.Length, source[0].levelPrices.GetLength(1)];
 		for (int i = 0; i < source.Length; i++)
 		{
 			for (int j = 0; j < baseCloudData.levelPrices.GetLength(1); j++)

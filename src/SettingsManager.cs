@@ -52,10 +52,9 @@ public class SettingsManager : MonoBehaviour {
         soundVolume = PlayerPrefs.GetFloat("soundVolume", 1);
         musicVolume = PlayerPrefs.GetFloat("musicVolume", 1);   
 
-        // Both sliders must be assigned in the inspector; an instance created by the Instance
-        // getter has none, so this throws.
-        soundSlider.value = soundVolume;
-        musicSlider.value = musicVolume;
+        // An instance created by the Instance getter has no sliders to show the volumes.
+        if (soundSlider != null) soundSlider.value = soundVolume;
+        if (musicSlider != null) musicSlider.value = musicVolume;
     }
 
 

@@ -142,8 +142,8 @@ public class SkinsShop : MonoBehaviour
             skinItem.stateText.text = "Select";
         }
 
-        // The clicked entry is labelled Selected even when its purchase failed.
-        skinsItems[index].stateText.text = "Selected";
+        // The selected entry is labelled Selected; after a failed purchase that is still the old one.
+        skinsItems[selectedSkin].stateText.text = "Selected";
     }
 
     /// <summary>

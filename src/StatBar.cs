@@ -76,6 +76,19 @@ public class StatBar : MonoBehaviour
 	Coroutine faderCoroutine;
 
 	/// <summary>
+	/// Deactivating the bar stops the blink; reactivating it starts it again.
+	/// </summary>
+	void OnEnable()
+	{
+		CheckState ();
+	}
+
+	void OnDisable()
+	{
+		faderCoroutine = null;
+	}
+
+	/// <summary>
 	/// Coroutines can't start on an inactive object. Below 0.25 at most one blink runs; otherwise
 	/// the fader is opaque white.
 	/// </summary>

@@ -47,7 +47,7 @@ public class TestAds : MonoBehaviour
                 charText.text += i + " - " + characters[i].name + " (" + characters[i].age + ") " + "<color=red>" + characters[i].health + "</color>" + "\n";
             }
         }
-        else
+        else if (id == bookId)
         {
             charText.text = "Не удалось подключиться к облаку";
         }

@@ -79,7 +79,6 @@ public class CloudTests
     {
         TestHost.Load(() => new GameObject("Shop", typeof(BalanceSheetShop)));
         BalanceSheetShop shop = BalanceSheetShop.Instance;
-        shop.baseCloudData = new BalanceSheetShop.BaseCloudDataShop { levelPrices = new int[2, 3] };
         shop.LoadData(new[]
         {
             new BalanceSheetShop.BaseCloudDataShop { levelPrices = new[,] { { 1, 2, 3 }, { 4, 5, 6 } } },

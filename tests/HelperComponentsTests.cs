@@ -180,10 +180,15 @@ public class HelperComponentsTests
             Add<Camera>("Camera");
             Go("Sign", null, Vector(0, 0, 10), typeof(Billboard));
             var follow = Add<SmoothFollow>("Follower");
+            follow.transform.eulerAngles = Vector(30, 0, 0);
             follow.target = Go("Target", null, Vector(10, 10, 0)).transform;
             typeof(SmoothFollow).GetField("positionDamping", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(follow, 6f);
         });
-        Assert.Equal(Vector(1, 0.3f, 0), TransformOf("Follower").position);
+        var follower = TransformOf("Follower");
+        Assert.Equal(Vector3.zero, follower.position);
+        TransformOf("Target").position = Vector(20, 10, 0);
+        Run(1);
+        Assert.True(follower.position == Vector(1, 0, 0) && follower.eulerAngles == Vector(30, 0, 0));
         float scale = 10 / (Mathf.Sqrt(1080f * 1080 + 1920f * 1920) * Mathf.Tan(60 * Mathf.Deg2Rad)) * 100;
         var sign = TransformOf("Sign");
         Assert.Equal(Vector(0, 0, -1), sign.forward);
@@ -201,8 +206,6 @@ public class HelperComponentsTests
         {
             var zoom = Add<PinchZoom>("Content");
             zoom.scrollRect = Go("Scroll", typeof(ScrollRect), typeof(ScrollViewHelper)).GetComponent<ScrollRect>();
-            zoom.minZoom = 0.5f;
-            zoom.maxZoom = 2;
             zoom.scrollRect.GetComponent<ScrollViewHelper>().totalItems = 12;
         });
         var content = TransformOf("Content");
@@ -210,12 +213,12 @@ public class HelperComponentsTests
         Input.touches = Pinch(516, 216);
         Run(1);
         Assert.True(content.localScale == Vector3.one * 1.1f && !rect.enabled);
-        Input.touches = Pinch(5516, 5000);
+        Input.touches = Pinch(20516, 20000);
         Run(1);
-        Assert.Equal(Vector3.one * 2, content.localScale);
-        Input.touches = Pinch(10, -5000);
+        Assert.Equal(Vector3.one * 7, content.localScale);
+        Input.touches = Pinch(10, -20000);
         Run(1);
-        Assert.Equal(Vector3.one * 0.5f, content.localScale);
+        Assert.Equal(Vector3.one, content.localScale);
         Input.touches = new Touch[0];
         Run(1);
         Assert.True(rect.enabled);
@@ -287,13 +290,17 @@ public class HelperComponentsTests
         TestHost.Load(() => Go("Grand", Go("A", Go("B", Go("Parent")).transform.parent.gameObject)));
         string[] items = { "a", "b", "c", "d" };
         var seen = new HashSet<string>();
+        var picked = new HashSet<int>();
         for (int i = 0; i < 200; i++)
         {
             seen.Add(items.RandomItem());
+            picked.UnionWith(new[] { 0, 1, 2 }.RandomArray(2, false));
             Assert.Equal(3, new HashSet<string>(items.RandomArray(3)).Count);
             Assert.Equal(3, new HashSet<string>(items.RandomArray(3, false)).Count);
         }
         Assert.Equal(4, seen.Count);
+        Assert.Contains(0, picked);
+        Assert.True(System.Threading.Tasks.Task.Run(() => new[] { 1, 1, 1, 2 }.RandomArray(3)).Wait(5000));
         Assert.True(new[] { null, "a" }.Contains("a") && !new[] { null, "a" }.Contains(null));
         Assert.Equal(new[] { TransformOf("B"), TransformOf("A") }, TransformOf("Parent").Childs());
         Assert.Equal(3, new List<int> { 1, 2, 3 }.LastItem());

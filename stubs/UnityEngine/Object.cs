@@ -262,6 +262,11 @@ namespace UnityEngine
         public int childCount { get { return children.Count; } }
         public Transform GetChild(int index) { return children[index]; }
 
+        public Vector3 TransformPoint(Vector3 point)
+        {
+            return worldRotation * new Vector3(point.x * scale.x, point.y * scale.y, point.z * scale.z) + worldPosition;
+        }
+
         public Vector3 InverseTransformPoint(Vector3 point)
         {
             Vector3 local = Quaternion.Inverse(worldRotation) * (point - worldPosition);
