@@ -53,8 +53,10 @@ public class SettingsManager : MonoBehaviour {
         musicVolume = PlayerPrefs.GetFloat("musicVolume", 1);   
 
         // An instance created by the Instance getter has no sliders to show the volumes.
-        if (soundSlider != null) soundSlider.value = soundVolume;
-        if (musicSlider != null) musicSlider.value = musicVolume;
+        if (soundSlider != null)
+            soundSlider.value = soundVolume;
+        if (musicSlider != null)
+            musicSlider.value = musicVolume;
     }
 
 
