@@ -1,12 +1,5 @@
 using UnityEngine;
 
-[System.Serializable]
-public class StatUpgrade
-{
-    public StatAbility ability;
-    public Bar bar;
-}
-
 /// <summary>
 /// Stores one animator parameter value to be applied later.
 /// </summary>
@@ -18,5 +11,3 @@ internal struct AnimToSet
     public int intValue;
     public float floatValue;
 }
-
-public enum AppType { GooglePlay_iOsFree, Amazon_iOsFull }

@@ -1,0 +1,1 @@
+public enum AppType { GooglePlay_iOsFree, Amazon_iOsFull }

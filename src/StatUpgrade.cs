@@ -1,0 +1,8 @@
+using UnityEngine;
+
+[System.Serializable]
+public class StatUpgrade
+{
+    public StatAbility ability;
+    public Bar bar;
+}
