@@ -16,7 +16,7 @@ public class AbilitiesShop : MonoBehaviour
         {
             if (instance == null)
             {
-                instance = FindObjectOfType(typeof(AbilitiesShop)) as AbilitiesShop;
+                instance = FindObjectOfType<AbilitiesShop>();
             }
             return instance;
         }
@@ -70,8 +70,7 @@ public class AbilitiesShop : MonoBehaviour
     {
         // The save key comes from the full type name. Renaming or moving the class loses saved
         // progress, and entries of the same type share one key.
-        string s = "Ability_" + ability.GetType().FullName;
-        return s;
+        return "Ability_" + ability.GetType().FullName;
     }
 
     void LoadPlayerPrefs()
@@ -90,7 +89,7 @@ public class AbilitiesShop : MonoBehaviour
         foreach (BuyableAbility item in buyableAbilities)
         {
             // A missing key counts as not bought. This shop then deactivates the ability.
-            item.bought = PlayerPrefs.GetInt(AbilityName(item.ability) + "_bought") == 0 ? false : true;
+            item.bought = PlayerPrefs.GetInt(AbilityName(item.ability) + "_bought") != 0;
             if (!item.bought)
             {
                 item.ability.AddDeactivator(this);

@@ -96,17 +96,11 @@ public class Animal : MonoBehaviour
         }
         foreach (Ability ability in abilities)
         {
-            try
+            T item = ability as T;
+            if (item != null)
             {
-                T item = (T)ability;
-                if (item != null)
-                {
-                    abilitiesDictionary.Add(typeof(T), item);
-                    return item;
-                }
-            }
-            catch (Exception)
-            {
+                abilitiesDictionary.Add(typeof(T), item);
+                return item;
             }
         }
         return null;
@@ -122,16 +116,10 @@ public class Animal : MonoBehaviour
 
         foreach (Ability ability in abilities)
         {
-            try
+            T item = ability as T;
+            if (item != null)
             {
-                T item = (T)ability;
-                if (item != null)
-                {
-                    abilityList.Add(item);
-                }
-            }
-            catch (Exception)
-            {
+                abilityList.Add(item);
             }
         }
         return abilityList;

@@ -18,7 +18,7 @@ public class BalanceLoader : MonoBehaviour
         {
             if (_instance == null)
             {
-                _instance = FindObjectOfType(typeof(BalanceLoader)) as BalanceLoader;
+                _instance = FindObjectOfType<BalanceLoader>();
             }
             return _instance;
         }

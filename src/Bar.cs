@@ -52,7 +52,7 @@ public class Bar : MonoBehaviour
 
                 case Type.Fill:
                     {
-                        onTiles.fillAmount = (float)fill / (float)total;
+                        onTiles.fillAmount = (float)fill / total;
                     } break;
             }
         }

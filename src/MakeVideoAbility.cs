@@ -61,7 +61,7 @@ public class MakeVideoAbility : PassiveAbility
         float prestige = 0;
         foreach (ItemAbility item in abilities)
         {
-            prestige += (item.level + 1);
+            prestige += item.level + 1;
         }
         return prestige;
     }

@@ -84,9 +84,8 @@ public class MecanimHelper : MonoBehaviour
     IEnumerator ChangeAnimState(AnimToSet animToSet, float time)
     {
 	    yield return new WaitForSeconds(time);
-		var anim = animToSet;
 
-	    if (anim.animator != null)
-		    anim.animator.SetBool(anim.name, anim.boolValue);
+	    if (animToSet.animator != null)
+		    animToSet.animator.SetBool(animToSet.name, animToSet.boolValue);
     }
 }

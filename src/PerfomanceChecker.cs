@@ -55,7 +55,7 @@ public class PerfomanceChecker : MonoBehaviour {
 
 			if (frames - lastFramesCount < 290)
             {
-                Debug.Log((frames - lastFramesCount).ToString() + " frames per 10 seconds");
+                Debug.Log((frames - lastFramesCount) + " frames per 10 seconds");
                 perfomanceGrade++;
 
 				PlayerPrefs.SetInt ("PerfomanceGrade", perfomanceGrade);

@@ -24,7 +24,7 @@ public class RagdollLoader : MonoBehaviour
 	/// </summary>
 	public Transform Load()
     {
-	    newModel = Instantiate(ragdoll, transform.position, transform.rotation) as GameObject;
+	    newModel = Instantiate(ragdoll, transform.position, transform.rotation);
 	    newModel.transform.parent = transform.parent;
 
         Transform[] oldObjects = GetComponentsInChildren<Transform>();

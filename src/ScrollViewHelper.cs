@@ -26,7 +26,7 @@ public class ScrollViewHelper : MonoBehaviour
 	{
 		// Step is itemsPerScroll/totalItems of the normalized range, e.g. 3 of 12 items gives
 		// 0.25. A totalItems of 0 makes the step infinite, so one press jumps to an end.
-		scrollTarget += (float)itemsPerScroll / (float)totalItems;
+		scrollTarget += (float)itemsPerScroll / totalItems;
 		if (scrollTarget > 1f)
 			scrollTarget = 1f;
 		MoveScroll ();
@@ -34,7 +34,7 @@ public class ScrollViewHelper : MonoBehaviour
 
 	public void ScrollLeft()
 	{
-		scrollTarget -= (float)itemsPerScroll / (float)totalItems;
+		scrollTarget -= (float)itemsPerScroll / totalItems;
 		if (scrollTarget < 0f)
 			scrollTarget = 0f;
 		MoveScroll ();

@@ -39,7 +39,7 @@ public class SkinShopItem : MonoBehaviour
     {
         priceText.text = skin.price.ToString();
         // The first skin is always shown as bought, whatever its saved flag.
-        Bought = index == 0 ? true : skin.bought;
+        Bought = index == 0 || skin.bought;
         skinImage.sprite = skin.sprite;
         skinName.text = skin.name;
         descriptionText.text = skin.description;

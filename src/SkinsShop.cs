@@ -72,7 +72,7 @@ public class SkinsShop : MonoBehaviour
         {
             if (mainShop)
             {
-                if (instance == null || instance != this)
+                if (instance != this)
                 {
                     instance = this;
                 }
@@ -180,7 +180,7 @@ public class SkinsShop : MonoBehaviour
         skins[0].bought = true;
         for (int i = 1; i < skins.Length; i++)
         {
-            skins[i].bought = PlayerPrefs.GetInt("Customizable_" + customize.GetType() + "_" + i + "_bought") == 0 ? false : true;
+            skins[i].bought = PlayerPrefs.GetInt("Customizable_" + customize.GetType() + "_" + i + "_bought") != 0;
         }
     }
 

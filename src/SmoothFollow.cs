@@ -31,10 +31,9 @@ public class SmoothFollow : MonoBehaviour
         }
         
         Vector3 newPos = Vector3.Lerp(transform.position, target.TransformPoint(offset), Time.deltaTime * positionDamping);
-        Vector3 pos = transform.position;
         // Height is eased at 30% of the horizontal rate, so vertical moves lag more; with damping
         // 5 at 60 fps, x and z close about 8% of the gap per frame, y about 2.5%.
-        newPos.y = Mathf.Lerp(pos.y, target.TransformPoint(offset).y, Time.deltaTime * positionDamping * 0.3f);
+        newPos.y = Mathf.Lerp(transform.position.y, target.TransformPoint(offset).y, Time.deltaTime * positionDamping * 0.3f);
 
         transform.position = newPos;
         // Lerp factors scale with frame time and can pass 1 on long frames, which snaps straight

@@ -24,7 +24,7 @@ public class WorldInit : MonoBehaviour
         {
             if (!instantiatedObjects.Contains(dontDestroyOnLoadPrefabs[i]))
             {
-                GameObject go = Instantiate(dontDestroyOnLoadPrefabs[i]) as GameObject;
+                GameObject go = Instantiate(dontDestroyOnLoadPrefabs[i]);
                 DontDestroyOnLoad(go);
                 instantiatedObjects.Add(dontDestroyOnLoadPrefabs[i]);
             }
@@ -35,7 +35,7 @@ public class WorldInit : MonoBehaviour
         {
             if (prefabs[i] != null)
             {
-                GameObject go = Instantiate(prefabs[i]) as GameObject;
+                Instantiate(prefabs[i]);
             }
         }
 
