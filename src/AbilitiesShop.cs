@@ -111,27 +111,27 @@ public class AbilitiesShop : MonoBehaviour
     public void Upgrade(int index)
     {
         UpgradableAbility item = upgradableAbilities[index];
-        Ability abilityType = item.ability;
+        Ability ability = item.ability;
 
         // The level is also the index of the next price. With prices {100, 250, 600}, level 0
         // costs 100 and level 3 is the maximum.
-        if (abilityType.level < item.levelsPrices.Length)
+        if (ability.level < item.levelsPrices.Length)
         {
-            int nextLevel = abilityType.level;
+            int nextLevel = ability.level;
             // The level rises only when Buy returns true.
             if (nextLevel < item.levelsPrices.Length && LANRIDOR.GameManager.Instance.Buy(item.levelsPrices[nextLevel]))
             {
                 //Flurry..
                 LANRIDORFlurry.Instance.pSetEventKeyVal("Upgrade ", item.abilityTypeName);
 
-                abilityType.level++;
+                ability.level++;
 
-                abilityType.UpdateLevel();
+                ability.UpdateLevel();
 
-                StatAbility abilitySTATS = abilityType as StatAbility;
-                if (abilitySTATS != null)
+                StatAbility statAbility = ability as StatAbility;
+                if (statAbility != null)
                 {
-                    abilitySTATS.UpdateToMaxValue();
+                    statAbility.UpdateToMaxValue();
                 }
 
                 // Saves every ability, not only the upgraded one.
@@ -154,21 +154,21 @@ public class AbilitiesShop : MonoBehaviour
     {
         foreach (UpgradableAbility item in upgradableAbilities)
         {
-            Ability abilityType = item.ability;
+            Ability ability = item.ability;
 
-            item.bar.Fill = abilityType.level;
+            item.bar.Fill = ability.level;
             {
-                ItemBar bonus = item.bar as ItemBar;
-                if (bonus != null)
+                ItemBar itemBar = item.bar as ItemBar;
+                if (itemBar != null)
                 {
                     // Shows the level the next upgrade would reach.
-                    int add = abilityType.level + 1;
-                    bonus.bonusText.text = "+" + add;
+                    int add = ability.level + 1;
+                    itemBar.bonusText.text = "+" + add;
                 }
             }
             item.bar.MaxValue = item.levelsPrices.Length;
 
-            if (abilityType.level >= item.levelsPrices.Length)
+            if (ability.level >= item.levelsPrices.Length)
             {
                 item.buyButton.SetActive(false);
                 item.priceText.gameObject.SetActive(false);
@@ -178,7 +178,7 @@ public class AbilitiesShop : MonoBehaviour
                 item.buyButton.SetActive(true);
                 item.priceText.gameObject.SetActive(true);
 
-                item.priceText.text = item.levelsPrices[abilityType.level].ToString();
+                item.priceText.text = item.levelsPrices[ability.level].ToString();
             }
 
         }

@@ -129,7 +129,7 @@ public class BalanceLoader : MonoBehaviour
 	/// <summary>
 	/// The flag passed in is ignored.
 	/// </summary>
-	public void OnLoadEnded(bool a)
+	public void OnLoadEnded(bool loaded)
 	{
 			Debug.LogError("OnLoadEnded");
 		OnBookLoaded (bookId, true);
@@ -139,7 +139,7 @@ public class BalanceLoader : MonoBehaviour
 		
 	}
 	
-	private void OnBookLoaded(string s, bool b)
+	private void OnBookLoaded(string id, bool loaded)
 	{
 	
 	}

@@ -12,16 +12,16 @@ public class ItemAbility : Ability
     public override void UpdateLevel()
     {
         base.UpdateLevel();
-        int temp = level;
+        int index = level;
         // With emptyAtZeroLevel, level 0 maps to index -1 so no item shows, and level 1 shows
         // items[0].
         if (emptyAtZeroLevel)
         {
-            temp--;
+            index--;
         }
         for (int i = 0; i < items.Length; i++)
         {
-            items[i].SetActive(i == temp);
+            items[i].SetActive(i == index);
         }
     }
 

@@ -66,7 +66,7 @@ public class MakeVideoAbility : PassiveAbility
         return prestige;
     }
 
-    float CalculateThemePrecentage()
+    float CalculateThemePercentage()
     {
         return 1;
     }

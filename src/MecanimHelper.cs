@@ -14,9 +14,9 @@ public class MecanimHelper : MonoBehaviour
     {
         if (instance == null)
         {
-            var mecanimHelperTemp = new GameObject("MecanimHelper", typeof(MecanimHelper)).GetComponent<MecanimHelper>();
-            mecanimHelperTemp.Awake();
-            return mecanimHelperTemp;
+            var helper = new GameObject("MecanimHelper", typeof(MecanimHelper)).GetComponent<MecanimHelper>();
+            helper.Awake();
+            return helper;
         }
         else
             return instance;

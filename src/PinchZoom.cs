@@ -28,17 +28,17 @@ public class PinchZoom : MonoBehaviour {
 			// Scrolling is disabled while two fingers are down so the pinch doesn't also pan.
 			scrollRect.enabled = false;
 			// Find the position in the previous frame of each touch.
-			Touch newTouch0 = Input.GetTouch(0);
-			Touch newTouch1 = Input.GetTouch(1);
+			Touch touchZero = Input.GetTouch(0);
+			Touch touchOne = Input.GetTouch(1);
 
-			Vector2 touchZeroPrevPos = newTouch0.position - newTouch0.deltaPosition;
-			Vector2 touchOnePrevPos = newTouch1.position - newTouch1.deltaPosition;
+			Vector2 touchZeroPrevPos = touchZero.position - touchZero.deltaPosition;
+			Vector2 touchOnePrevPos = touchOne.position - touchOne.deltaPosition;
 			
 			// Find the magnitude of the vector (the distance) between the touches in each frame.
 			float prevTouchDeltaMag = (touchZeroPrevPos - touchOnePrevPos).magnitude;
 			// The difference below is positive when the fingers move closer, which shrinks the
 			// scale.
-			float touchDeltaMag = (newTouch0.position - newTouch1.position).magnitude;
+			float touchDeltaMag = (touchZero.position - touchOne.position).magnitude;
 			
 			// Find the difference in the distances between each frame.
 			float deltaMagnitudeDiff = prevTouchDeltaMag - touchDeltaMag;

@@ -33,10 +33,10 @@ public class TestAds : MonoBehaviour
     {
         loadingPanel.SetActive(false);
     }
-    void OnLoad(string id, bool succsess)
+    void OnLoad(string id, bool success)
     {
         // The id check ignores callbacks for other books that share the same handler.
-        if(succsess && id == bookId)
+        if(success && id == bookId)
         {
             CharInfo[] characters = LANRIDORCloud.ReadSheet<CharInfo>(bookId, "characters");
             charText.text = String.Empty;

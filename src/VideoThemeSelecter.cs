@@ -73,10 +73,10 @@ public class VideoThemeSelecter : MonoBehaviour {
     	v.themes[index] = null;
 
     	CaptureVideoScreen screen = FindObjectOfType<CaptureVideoScreen>();
-    	Transform containter = screen.firstSelecter.transform.parent;
+    	Transform container = screen.firstSelecter.transform.parent;
     	// Passing true includes inactive tiles, which is required because the hidden one is the
     	// tile to show again.
-    	VideoThemeSelecter[] selecters = containter.GetComponentsInChildren<VideoThemeSelecter>(true);
+    	VideoThemeSelecter[] selecters = container.GetComponentsInChildren<VideoThemeSelecter>(true);
     	for (int i = 0; i < selecters.Length; i++) {
     		if (selecters[i].theme == theme) {
     			selecters[i].gameObject.SetActive(true);
