@@ -119,7 +119,7 @@ public class AbilitiesShop : MonoBehaviour
         {
             int nextLevel = ability.level;
             // The level rises only when Buy returns true.
-            if (nextLevel < item.levelsPrices.Length && LANRIDOR.GameManager.Instance.Buy(item.levelsPrices[nextLevel]))
+            if (LANRIDOR.GameManager.Instance.Buy(item.levelsPrices[nextLevel]))
             {
                 //Flurry..
                 LANRIDORFlurry.Instance.pSetEventKeyVal("Upgrade ", item.abilityTypeName);
